@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace UnityStandardAssets.Vehicles.Car {
+	public class cameraFollow : MonoBehaviour {
+
+        void Start () {
+
+        }
+
+		void Update () {
+
+		}
+
+    }
+}
