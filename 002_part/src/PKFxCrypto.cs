@@ -72,7 +72,7 @@ public static class PKFxCrypto
 	{
 		// The value returned here becomes the mask that CheckHash uses to rebuild the public key,
 		// so signatures can only be checked after this call.
-		_XorVal = PKFxManager.ShareSecrets(Marshal.GetFunctionPointerForDelegate(new Func<IntPtr, bool>(CheckSignature)));
+		_XorVal = PKFxManager.ShareSecrets(Marshal.GetFunctionPointerForDelegate(new CryptoCallback(CheckSignature)));
 	}
 
 	public static bool VerifyFx(string filePath)

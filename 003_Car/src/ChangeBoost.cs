@@ -2,7 +2,6 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Networking;
-using UnityStandardAssets.ImageEffects;
 
 public class ChangeBoost : MonoBehaviour
 {

@@ -5,7 +5,6 @@ using GooglePlayGames;
 using GooglePlayGames.BasicApi;
 using UnityEngine.UI;
 using UnityEngine.Networking;
-using GooglePlayGames.BasicApi.SavedGame;
 using UnityEngine.SocialPlatforms;
 
 public class GoogleID : MonoBehaviour

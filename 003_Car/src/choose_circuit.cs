@@ -1,5 +1,4 @@
 using System;
-using backEnd;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.SceneManagement;

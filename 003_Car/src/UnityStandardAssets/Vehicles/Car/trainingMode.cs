@@ -4,7 +4,6 @@ using UnityStandardAssets.Vehicles.Car;
 using UnityEngine;
 
 using UnityEngine.SceneManagement;
-using UnityEngine.Purchasing;
 using UnityEngine.UI;
 
 namespace UnityStandardAssets.Vehicles.Car
