@@ -23,6 +23,7 @@ namespace UnityStandardAssets.Vehicles.Car
         public float vitesseBoost = 100f;
         public float braquage = 90f;
         private GameObject get_last;
+        private carFlyRotate carFly;
 
         private float direction;
         private Vector3 positionDepart;
@@ -44,6 +45,7 @@ namespace UnityStandardAssets.Vehicles.Car
         void Awake()
         {
             m_Rigidbody = GetComponent<Rigidbody>();
+            carFly = GetComponent<carFlyRotate>();
             positionDepart = transform.position;
             rotationDepart = transform.rotation;
             StartGame = false;
@@ -96,6 +98,11 @@ namespace UnityStandardAssets.Vehicles.Car
             {
                 onlyonceboost = 0;
                 StartCoroutine(BoostPower());
+            }
+
+            if (!ontheroad && carFly != null)
+            {
+                carFly.RotateController();// en l'air, les touches o/l/k/m tournent la voiture
             }
 
             if (StartGame && !isFinish && !FailGame && ontheroad)
