@@ -9,8 +9,6 @@ public class Component : Object
 
     internal override bool Dead => destroyed || gameObject is null || gameObject.destroyed;
 
-    internal virtual void Reset() { destroyed = false; }
-
     public T GetComponent<T>() where T : class => gameObject.GetComponent<T>();
 }
 

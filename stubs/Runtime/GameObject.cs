@@ -66,13 +66,6 @@ public sealed class GameObject : Object
     {
         var g = new GameObject(name + "(Clone)") { tag = tag, active = active };
         g.transform.CopyFrom(transform);
-        foreach (var c in components.Skip(1))
-        {
-            var k = (Component)c.Copy();
-            k.Reset();
-            g.Attach(k);
-            EngineHost.Added(k);
-        }
         return g;
     }
 

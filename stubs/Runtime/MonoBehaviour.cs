@@ -7,12 +7,6 @@ public class MonoBehaviour : Behaviour
 {
     internal bool awoken, deferred, started;
 
-    internal override void Reset()
-    {
-        base.Reset();
-        awoken = deferred = started = false;
-    }
-
     public Coroutine StartCoroutine(IEnumerator routine)
     {
         if (!gameObject.activeInHierarchy)

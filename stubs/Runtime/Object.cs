@@ -21,16 +21,8 @@ public class Object
         if (target is GameObject g) g.kept = true;
     }
 
-    public static Object Instantiate(Object original) => original switch
-    {
-        GameObject g => g.Clone(),
-        Component c => c.gameObject.Clone().components[c.gameObject.components.IndexOf(c)],
-        _ => original.Copy(),
-    };
-
-    public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
-
-    internal Object Copy() => (Object)MemberwiseClone();
+    // The one object the scripts instantiate is a bundle's blank main object.
+    public static Object Instantiate(Object original) => ((GameObject)original).Clone();
 
     public static bool operator ==(Object a, Object b) =>
         a is null ? b is null || b.Dead : b is null ? a.Dead : ReferenceEquals(a, b);

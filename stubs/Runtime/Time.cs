@@ -8,7 +8,6 @@ public static class Time
 
     public static float timeScale = 1;
     public static float fixedDeltaTime = 0.02f;
-    public static float time => (float)now;
     public static int frameCount { get; private set; }
 
     internal static void BeginFrame()

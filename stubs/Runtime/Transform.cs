@@ -12,14 +12,10 @@ public sealed class Transform : Component
     public Vector3 localPosition { get => position; set => position = value; }
     public Quaternion localRotation { get => rotation; set => rotation = value; }
     public Vector3 eulerAngles { get => rot.eulerAngles; set => rot = Quaternion.Euler(value); }
-    public Vector3 localEulerAngles { get => eulerAngles; set => eulerAngles = value; }
 
     public Vector3 forward => rot * Vector3.forward;
-    public Vector3 right => rot * Vector3.right;
-    public Vector3 up => rot * Vector3.up;
 
     public void Rotate(Vector3 eulers) => rotation = rot * Quaternion.Euler(eulers);
-    public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
 
     internal void CopyFrom(Transform t)
     {
