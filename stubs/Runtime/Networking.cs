@@ -12,6 +12,7 @@ public class UnityWebRequest
     public string url { get; set; }
     public DownloadHandler downloadHandler { get; set; }
     public bool isNetworkError { get; private set; }
+    public bool isHttpError => failed && !isNetworkError;
     public string error { get; private set; }
 
     UnityWebRequest(string url, WWWForm form, DownloadHandler handler)
@@ -34,6 +35,9 @@ public class UnityWebRequest
         downloadHandler.data = body ?? new byte[0];
         return new UnityWebRequestAsyncOperation { isDone = true };
     }
+
+    // Releases the answer: the download is gone once the request is disposed.
+    public void Dispose() => downloadHandler = null;
 }
 
 public class UnityWebRequestAsyncOperation : AsyncOperation { }

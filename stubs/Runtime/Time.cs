@@ -9,6 +9,7 @@ public static class Time
     public static float timeScale = 1;
     public static float fixedDeltaTime = 0.02f;
     public static int frameCount { get; private set; }
+    public static float deltaTime => frameStep * timeScale;
 
     internal static void BeginFrame()
     {

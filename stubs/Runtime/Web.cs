@@ -18,11 +18,17 @@ public class WWWForm
 
 public class WWW
 {
-    readonly byte[] bytes;
+    byte[] bytes;
 
-    public WWW(string url) => bytes = Web.Send(url, null).body ?? new byte[0];
+    public WWW(string url)
+    {
+        (bytes, _, error) = Web.Send(url, null);
+        bytes ??= new byte[0];
+    }
 
     public bool isDone => true;
+    public string error { get; }
+    public void Dispose() => bytes = null;
     public Texture2D texture => Texture2D.From(bytes);
 }
 
