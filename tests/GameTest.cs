@@ -1,7 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Threading.Tasks;
 using GameServer;
 using UnityEngine;
 
@@ -15,6 +18,7 @@ public abstract class GameTest : IDisposable
     protected readonly StringWriter output = new StringWriter();
     protected readonly string save = Directory.CreateTempSubdirectory("save").FullName;
     protected Host host;
+    HttpListener failing;
     protected const string Id = "p1";
 
     protected GameTest()
@@ -38,6 +42,7 @@ public abstract class GameTest : IDisposable
         EngineHost.Reset();
         EngineHost.Log = Console.WriteLine;
         server.Dispose();
+        failing?.Close();
         Directory.Delete(save, true);
     }
 
@@ -49,6 +54,36 @@ public abstract class GameTest : IDisposable
     }
 
     protected void Start() => host = new Host(output, save);
+
+    // GAME_SERVER pointed at a free port of 127.0.0.1 where nothing listens: every request fails to connect.
+    protected string ServerUnreachable()
+    {
+        var free = new TcpListener(IPAddress.Loopback, 0);
+        free.Start();
+        var url = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port;
+        free.Stop();
+        Environment.SetEnvironmentVariable("GAME_SERVER", url);
+        return url;
+    }
+
+    // GAME_SERVER pointed at a server that answers every request with HTTP 500 and a plain-text body.
+    protected void ServerAnswersError()
+    {
+        var url = ServerUnreachable() + "/";
+        failing = new HttpListener();
+        failing.Prefixes.Add(url);
+        failing.Start();
+        Task.Run(() =>
+        {
+            for (HttpListenerContext c; (c = failing.GetContext()) != null;)
+            {
+                c.Request.InputStream.CopyTo(Stream.Null);
+                c.Response.StatusCode = 500;
+                c.Response.OutputStream.Write("Internal Server Error"u8);
+                c.Response.Close();
+            }
+        });
+    }
 
     // Runs typed commands as a player would, and gives what they printed.
     protected string Do(params string[] commands)

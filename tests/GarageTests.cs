@@ -163,8 +163,21 @@ public class GarageTests : GameTest
         Assert.Equal(1, HaveCrate.nb_crate);
         server.State.Crates[Id] = 0; // the game counts 1: the server answers nocrate
         Assert.Contains("nocrate", Do("CaiseOpenning.ClickOpen", "wait 1"));
-        Assert.True(Cards().Length == 0 && !Shown("CARD_main") && HaveCrate.nb_crate == 1);
+        Assert.True(Cards().Length == 0 && !Shown("CARD_main") && HaveCrate.nb_crate == 1 && Shown("choose_canvas"));
         Assert.Empty(server.State.ItemsOf(Id, "car").Concat(server.State.ItemsOf(Id, "boost")));
+        server.State.Crates[Id] = 1;
+        Do("CaiseOpenning.ClickOpen", "wait 0.5");
+        Assert.Single(Cards());
+    }
+
+    [Fact]
+    public void NetworkErrorOpeningACrateGivesTheGarageBack()
+    {
+        server.State.Crates[Id] = 1;
+        Garage();
+        ServerUnreachable();
+        Assert.Contains(" Send Datas Error ", Do("CaiseOpenning.ClickOpen", "wait 6"));
+        Assert.True(Cards().Length == 0 && Shown("choose_canvas"));
     }
 
     [Fact]

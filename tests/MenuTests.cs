@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -218,14 +216,22 @@ public class MenuTests : GameTest
     public void NetworkError_AccountCreationLeavesPlayerAsItWasAndLogs()
     {
         NewPlayerAtAccountPanel();
-        var closed = new TcpListener(IPAddress.Loopback, 0);
-        closed.Start();
-        Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + ((IPEndPoint)closed.LocalEndpoint).Port);
-        closed.Stop();
+        ServerUnreachable();
         Assert.Contains(" Send Datas Error ", Do("type creatAcountInput.InputPseudo Racer", "creatAcountInput.ValidationForm", "wait 2"));
         Assert.Equal(("Player", true), (GoogleID.pseudo, GoogleID.firstco));
-        Assert.True(Shown("create_account"));
+        Assert.True(Shown("create_account") && !Shown("loading_anim"));
         Assert.Empty(server.State.Accounts);
+    }
+
+    [Fact]
+    public void ServerError_SignInShowsFailHidesTheLoadingAndKeepsThePlaceholderPicture()
+    {
+        ServerAnswersError();
+        Start();
+        Assert.Contains(" Send Datas Error ", Do("wait 1"));
+        Assert.True(Shown("fail") && !GoogleID.firstco);
+        Assert.Contains("imagePic: [pictureprof]", Do("wait 2", "screen"));
+        Assert.False(Shown("loading_anim") || Shown("fail"));
     }
 
     [Theory]

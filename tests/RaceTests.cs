@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using GameServer;
 using UnityEngine;
@@ -291,6 +292,29 @@ public class RaceTests : GameTest
         Assert.Equal("00:12", T("temps_game"));
         Do("wait 58.5");
         Assert.Equal("01:10", T("temps_game"));
+        Do("wait 540");
+        Assert.Equal("10:10", T("temps_game"));
+    }
+
+    [Fact]
+    public void CommaDecimalDevice_GhostsReplayAndTheFinishIsRecorded()
+    {
+        var comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        comma.NumberFormat.NumberDecimalSeparator = ",";
+        comma.NumberFormat.NumberGroupSeparator = ".";
+        CultureInfo.CurrentCulture = comma;
+        try
+        {
+            Race();
+            Assert.Contains("ghostCar at (0, 0, 57.6)", Do("wait 3", "where ghostCar"));
+            Finish("0.5");
+            Assert.Matches(@"^00:03:\d\d$", T("yourScore"));
+            var g = server.State.Ghosts["circuit1"][Id];
+            Assert.InRange(g.Time, 3, 4);
+            Assert.Matches(@"^[\d.]+,0,0,[\d.]+,,0,0,0,1$", g.Lines[10]);
+            Assert.Contains("ghostCar at (23.95, 0, 143.95)", Do("load circuit4", "wait 1", "where ghostCar"));
+        }
+        finally { CultureInfo.CurrentCulture = CultureInfo.InvariantCulture; }
     }
 
     [Fact]

@@ -66,6 +66,7 @@ public class CaiseOpenning : MonoBehaviour
         if (www.isNetworkError)
         {
             Debug.Log(" Send Datas Error " + www.error);
+            choose_canvas.SetActive(true);
         }
         else
         {
@@ -83,6 +84,8 @@ public class CaiseOpenning : MonoBehaviour
             }
             else
             {
+                choose_canvas.SetActive(true);
+                onlyonceOpen = 1;
                 yield break;
             }
         }

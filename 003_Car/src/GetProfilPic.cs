@@ -4,7 +4,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Shows a placeholder sprite, then replaces it with the thumbnail fetched for GoogleID.IDuser.
+/// Shows a placeholder sprite, then replaces it with the thumbnail fetched for GoogleID.IDuser when the
+/// download succeeds.
 /// </summary>
 public class GetProfilPic : MonoBehaviour
 {
@@ -18,7 +19,8 @@ public class GetProfilPic : MonoBehaviour
         yield return www;
         // The rectangle covers the whole downloaded texture, and Vector2.zero puts the pivot at
         // its bottom-left corner.
-        imagePic.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), Vector2.zero);
+        if (string.IsNullOrEmpty(www.error))
+            imagePic.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), Vector2.zero);
         yield return null;
 
     }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 using System.IO;
 /// <summary>
 /// Replays recorded lines, one per physics step, onto the object tagged "ghostCar".
@@ -58,14 +59,14 @@ public class GhostCar : MonoBehaviour
             // rotation, while fields 0 and 4 are not read.
             parseLigne = tabLine[i].Split(',');
             ghostCar.transform.position = new Vector3(
-            float.Parse(parseLigne[1]),
-            float.Parse(parseLigne[2]),
-            float.Parse(parseLigne[3]));
+            float.Parse(parseLigne[1], CultureInfo.InvariantCulture),
+            float.Parse(parseLigne[2], CultureInfo.InvariantCulture),
+            float.Parse(parseLigne[3], CultureInfo.InvariantCulture));
             ghostCar.transform.rotation = new Quaternion(
-            float.Parse(parseLigne[5]),
-            float.Parse(parseLigne[6]),
-            float.Parse(parseLigne[7]),
-            float.Parse(parseLigne[8]));
+            float.Parse(parseLigne[5], CultureInfo.InvariantCulture),
+            float.Parse(parseLigne[6], CultureInfo.InvariantCulture),
+            float.Parse(parseLigne[7], CultureInfo.InvariantCulture),
+            float.Parse(parseLigne[8], CultureInfo.InvariantCulture));
             i++;
         }
     }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 using System.IO;
 /// <summary>
 /// Replays recorded lines onto the "ghostCar" object, one per frame, using the map1 path without
@@ -46,22 +47,22 @@ public class GhostCar3: MonoBehaviour
         int j = File.ReadAllLines(Application.dataPath + path).Length;
 
 
-        // i < j plays slots 1 to j-1, so the file's last line is never applied.
-        if (i < j)
+        // i <= j plays slots 1 to j, the file's first line to its last.
+        if (i <= j)
         {
             int memory = 15;
             parseLigne = new string[memory];
             parseLigne = tabLine[i].Split(',');
             ghostCar.transform.position = new Vector3(
-            float.Parse(parseLigne[1]),
-            float.Parse(parseLigne[2]),
-            float.Parse(parseLigne[3]));
+            float.Parse(parseLigne[1], CultureInfo.InvariantCulture),
+            float.Parse(parseLigne[2], CultureInfo.InvariantCulture),
+            float.Parse(parseLigne[3], CultureInfo.InvariantCulture));
 
             ghostCar.transform.rotation = new Quaternion(
-                float.Parse(parseLigne[5]),
-                float.Parse(parseLigne[6]),
-                float.Parse(parseLigne[7]),
-                float.Parse(parseLigne[8]));
+                float.Parse(parseLigne[5], CultureInfo.InvariantCulture),
+                float.Parse(parseLigne[6], CultureInfo.InvariantCulture),
+                float.Parse(parseLigne[7], CultureInfo.InvariantCulture),
+                float.Parse(parseLigne[8], CultureInfo.InvariantCulture));
 
             i++;
 

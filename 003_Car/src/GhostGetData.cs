@@ -1,4 +1,6 @@
+using System;
 using System.Collections;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityStandardAssets.Vehicles.Car;
@@ -41,7 +43,7 @@ public class GhostGetData : MonoBehaviour
                 carGhostName = data[1];
                 boostOFghost = data[2];
                 affiche_time_adverse = data[3];
-                time_float = float.Parse(data[4]);
+                time_float = float.Parse(data[4], CultureInfo.InvariantCulture);
                 ghost_position = data[5];
             }
         }
@@ -74,7 +76,7 @@ public class GhostGetData : MonoBehaviour
         {
             Vector3 p = carcube.transform.position;
             Quaternion r = carcube.transform.rotation;
-            ghostsave.Add(timmerGame.time_calcul + "," + p.x + "," + p.y + "," + p.z + ",," + r.x + "," + r.y + "," + r.z + "," + r.w);
+            ghostsave.Add(FormattableString.Invariant($"{timmerGame.time_calcul},{p.x},{p.y},{p.z},,{r.x},{r.y},{r.z},{r.w}"));
         }
     }
 }

@@ -49,7 +49,7 @@ public class GoogleID : MonoBehaviour
 
         yield return www.SendWebRequest();
 
-        if (www.isNetworkError)
+        if (www.isNetworkError || www.isHttpError)
         {
             Debug.Log(" Send Datas Error " + www.error);
             fail.SetActive(true);

@@ -57,8 +57,8 @@ public class creatAcountInput : MonoBehaviour
                 GoogleID.firstco = false;
                 GameObject.FindGameObjectWithTag("create_account").SetActive(false);
             }
-            loading_anim.SetActive(false);
         }
+        loading_anim.SetActive(false);
     }
 
 

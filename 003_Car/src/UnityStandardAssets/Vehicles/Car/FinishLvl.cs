@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Networking;
@@ -164,7 +165,7 @@ namespace UnityStandardAssets.Vehicles.Car
             form.AddField("pseudo", GoogleID.pseudo);
             form.AddField("car_name", PlayerPrefs.GetString("Player_car"));
             form.AddField("map_name", PlayerPrefs.GetString("map_name"));
-            form.AddField("time", TempsFinal.ToString());
+            form.AddField("time", TempsFinal.ToString(CultureInfo.InvariantCulture));
             form.AddField("time_string", yourtime);
             form.AddField("BoostEffect", PlayerPrefs.GetString("BoostEffect"));
 
@@ -357,7 +358,7 @@ namespace UnityStandardAssets.Vehicles.Car
 
                 if (onlyonce == 1)
                 {
-                    yourtime = timmerGame.temps_game_string.ToString().Replace(".", ":") + ":" + timmerGame.time_calcul_sec.ToString().Split('.')[1].Substring(0, 2);
+                    yourtime = timmerGame.temps_game_string.ToString().Replace(".", ":") + ":" + ((int)(timmerGame.time_calcul_sec * 100) % 100).ToString("00");
                     TempsFinal = timmerGame.time_calcul;
 
 

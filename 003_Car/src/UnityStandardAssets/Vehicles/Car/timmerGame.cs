@@ -31,11 +31,11 @@ namespace UnityStandardAssets.Vehicles.Car
             // Below ten seconds a leading zero is added, so 7.3 s gives "00:07".
             if (time_calcul_sec < 10)
             {
-                temps_game_string = "0" + i + ":0" + time_calcul_sec.ToString().Substring(0, 1);
+                temps_game_string = i.ToString("00") + ":0" + time_calcul_sec.ToString().Substring(0, 1);
             }
             else if (time_calcul_sec < 60)
             {
-                temps_game_string = "0" + i + ":" + time_calcul_sec.ToString().Substring(0, 2);
+                temps_game_string = i.ToString("00") + ":" + time_calcul_sec.ToString().Substring(0, 2);
 
             }
             else
@@ -44,7 +44,7 @@ namespace UnityStandardAssets.Vehicles.Car
                 // "01:10".
                 i = i + 1;
                 time_calcul_sec = time_calcul_sec - 60.0f;
-                temps_game_string = "0" + i + ":" + time_calcul_sec.ToString().Substring(0, 2);
+                temps_game_string = i.ToString("00") + ":" + time_calcul_sec.ToString().Substring(0, 2);
             }
 
             // A restart click zeroes both counters and the minutes after this step's string is
