@@ -12,7 +12,8 @@ public class BundleManager : MonoBehaviour
 
         yield  return bundleLink.SendWebRequest();
 
-        Instantiate(DownloadHandlerAssetBundle.GetContent(bundleLink).mainAsset);
+        if (!bundleLink.isNetworkError && !bundleLink.isHttpError)
+            Instantiate(DownloadHandlerAssetBundle.GetContent(bundleLink).mainAsset);
     }
     public void Start()
     {

@@ -21,6 +21,7 @@ public class GetProfilPic : MonoBehaviour
         // its bottom-left corner.
         if (string.IsNullOrEmpty(www.error))
             imagePic.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), Vector2.zero);
+        www.Dispose();
         yield return null;
 
     }

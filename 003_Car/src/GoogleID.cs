@@ -178,6 +178,7 @@ public class GoogleID : MonoBehaviour
                 Debug.Log(nb_party);
             }
         }
+        www.Dispose();
     }
 
     // Start is called before the first frame update
@@ -232,7 +233,7 @@ public class GoogleID : MonoBehaviour
                 }
             });
             //player prefs
-            if (!PlayerPrefs.HasKey("Player_car"))
+            if (!PlayerPrefs.HasKey("skincar"))
             {
                 PlayerPrefs.SetString("skincar", "skincar1");
             }

@@ -32,7 +32,7 @@ public class creatAcountInput : MonoBehaviour
 
         yield return www.SendWebRequest();
 
-        if (www.isNetworkError)
+        if (www.isNetworkError || www.isHttpError)
             Debug.Log(" Send Datas Error " + www.error);
         else
         {
@@ -103,7 +103,7 @@ public class creatAcountInput : MonoBehaviour
     {
         DisplayPseudo_contour.text = DisplayPseudo.text;
         //Check if pseudo is in right length
-        if (DisplayPseudo.text.Length <= 3 || DisplayPseudo.text.Length >= 10 )
+        if (DisplayPseudo.text.Length < 3 || DisplayPseudo.text.Length > 10 )
             DisplayPseudo.color = Color.red;
 
         else

@@ -23,7 +23,7 @@ public class getDataItemListe : MonoBehaviour
 
 
         yield return www.SendWebRequest();
-        if (www.isNetworkError)
+        if (www.isNetworkError || www.isHttpError)
         {
             Debug.Log("Send Datas Error" + www.error);
         }

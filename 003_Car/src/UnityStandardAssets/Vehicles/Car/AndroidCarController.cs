@@ -53,6 +53,7 @@ namespace UnityStandardAssets.Vehicles.Car
                         Debug.Log(retourData);
                         yield return retourData;
                     }
+                    www.Dispose();
 
                 }
 

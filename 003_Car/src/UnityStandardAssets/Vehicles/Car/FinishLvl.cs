@@ -122,6 +122,7 @@ namespace UnityStandardAssets.Vehicles.Car
 
                     OKbutton.SetActive(true);
                 }
+                www.Dispose();
 
             }
             else
@@ -141,6 +142,7 @@ namespace UnityStandardAssets.Vehicles.Car
                     Debug.Log(retourData);
 
                 }
+                save_score.Dispose();
 
                 OKbutton.SetActive(true);
 
@@ -242,6 +244,7 @@ namespace UnityStandardAssets.Vehicles.Car
                     string retourData = save_score.downloadHandler.text;
 
                 }
+                save_score.Dispose();
 
 
             }
@@ -267,6 +270,7 @@ namespace UnityStandardAssets.Vehicles.Car
                     Debug.Log(retourData);
 
                 }
+                save_score.Dispose();
 
             }
 
@@ -308,6 +312,7 @@ namespace UnityStandardAssets.Vehicles.Car
 
 
             }
+            www.Dispose();
 
             if (OKbutton.activeInHierarchy == false)
             {

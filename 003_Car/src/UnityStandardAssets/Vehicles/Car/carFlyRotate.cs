@@ -167,7 +167,7 @@ namespace UnityStandardAssets.Vehicles.Car
                 dir.Normalize();
             }
 
-            dir *= Time.fixedDeltaTime;
+            dir *= Time.deltaTime;
 
             car.gameObject.transform.Rotate(dir * 670);
 
@@ -182,7 +182,7 @@ namespace UnityStandardAssets.Vehicles.Car
                     car.gameObject.transform.rotation.w);
 
                 car.gameObject.transform.localRotation = Quaternion.Lerp(car.gameObject.transform.rotation, targetRot,
-                    Time.fixedDeltaTime * 1f);
+                    Time.deltaTime * 1f);
             }
 
             if (dephasage_frame % 10 == 0)
@@ -224,7 +224,7 @@ namespace UnityStandardAssets.Vehicles.Car
                 dir.Normalize();
             }
 
-            dir *= Time.fixedDeltaTime;
+            dir *= Time.deltaTime;
 
             car.gameObject.transform.Rotate(dir * 670);
 
@@ -239,7 +239,7 @@ namespace UnityStandardAssets.Vehicles.Car
                     car.gameObject.transform.rotation.w);
 
                 car.gameObject.transform.localRotation = Quaternion.Lerp(car.gameObject.transform.rotation, targetRot,
-                    Time.fixedDeltaTime * 1f);
+                    Time.deltaTime * 1f);
             }
 
             if (dephasage_frame % 10 == 0)

@@ -44,7 +44,7 @@ namespace UnityStandardAssets.Vehicles.Car
                 // "01:10".
                 i = i + 1;
                 time_calcul_sec = time_calcul_sec - 60.0f;
-                temps_game_string = i.ToString("00") + ":" + time_calcul_sec.ToString().Substring(0, 2);
+                temps_game_string = i.ToString("00") + ":0" + (int)time_calcul_sec;
             }
 
             // A restart click zeroes both counters and the minutes after this step's string is
