@@ -41,6 +41,7 @@ public class CaiseOpenning : MonoBehaviour
             Debug.Log(retourData);
             HaveCrate.nb_crate = HaveCrate.nb_crate + 1;
         }
+        www.Dispose();
         choose_canvas.SetActive(false);
         yield return null;
         choose_canvas.SetActive(true);
@@ -84,11 +85,13 @@ public class CaiseOpenning : MonoBehaviour
             }
             else
             {
+                www.Dispose();
                 choose_canvas.SetActive(true);
                 onlyonceOpen = 1;
                 yield break;
             }
         }
+        www.Dispose();
         yield return new WaitForSeconds(5.1f);
         onlyonceOpen = 1;
         
@@ -165,6 +168,7 @@ public class CaiseOpenning : MonoBehaviour
                 retourData = www.downloadHandler.text;
                 Debug.Log(retourData);
             }
+            www.Dispose();
 
             StartCoroutine(AnimationUnlockCar(randomCar));
 
@@ -244,6 +248,7 @@ public class CaiseOpenning : MonoBehaviour
                 retourData = www.downloadHandler.text;
                 Debug.Log(retourData);
             }
+            www.Dispose();
             Debug.Log("ok_corout_fini");
          
 

@@ -21,14 +21,14 @@ namespace UnityStandardAssets.Vehicles.Car
             
             if (CameraFly.ontheroad == false && carFlyRotate.CameraRedescente &&  !CarController.isFinish)
             {
-                transform.localRotation = Quaternion.Slerp(transform.localRotation,rotationMax,Time.fixedDeltaTime*1);
+                transform.localRotation = Quaternion.Slerp(transform.localRotation,rotationMax,Time.deltaTime*1);
 
-                transform.localPosition = Vector3.Slerp(transform.localPosition, new Vector3(0, 5.1f, -1.25f), Time.fixedDeltaTime);
+                transform.localPosition = Vector3.Slerp(transform.localPosition, new Vector3(0, 5.1f, -1.25f), Time.deltaTime);
             }
             else
             {
-                transform.localPosition = Vector3.Slerp(transform.localPosition, new Vector3(0, 3.15f, -1.7f), Time.fixedDeltaTime * 3);
-                transform.localRotation = Quaternion.Slerp(transform.localRotation, initRotCam, Time.fixedDeltaTime * 3);
+                transform.localPosition = Vector3.Slerp(transform.localPosition, new Vector3(0, 3.15f, -1.7f), Time.deltaTime * 3);
+                transform.localRotation = Quaternion.Slerp(transform.localRotation, initRotCam, Time.deltaTime * 3);
             }
         }
     }
