@@ -13,14 +13,14 @@ public class Host
     static Action<string> hook;
     public TextWriter Out { get; }
 
-    // dataPath: 003_Car/Assets, found above the program's folder; persistentDataPath: 003_Car/example/save.
+    // dataPath: Car/Assets, found above the program's folder; persistentDataPath: Car/example/save.
     public Host(TextWriter output = null, string persistentDataPath = null, string dataPath = null)
     {
         Out = output ?? Console.Out;
         EngineHost.Reset();
         var dir = AppContext.BaseDirectory;
-        while (dataPath == null && !Directory.Exists(Path.Combine(dir, "003_Car", "Assets"))) dir = Path.GetDirectoryName(dir.TrimEnd('/'));
-        Application.dataPath = dataPath ??= Path.Combine(dir, "003_Car", "Assets");
+        while (dataPath == null && !Directory.Exists(Path.Combine(dir, "Car", "Assets"))) dir = Path.GetDirectoryName(dir.TrimEnd('/'));
+        Application.dataPath = dataPath ??= Path.Combine(dir, "Car", "Assets");
         Application.persistentDataPath = persistentDataPath ?? Path.GetFullPath(Path.Combine(dataPath, "..", "example", "save"));
         EngineHost.Log = Out.WriteLine;
         EngineHost.SceneLoaded -= hook;

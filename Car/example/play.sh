@@ -3,7 +3,7 @@
 set -e
 cd "$(dirname "$0")/../.."
 dotnet build -nologo -v q stubs/GameServer/GameServer.csproj >&2
-dotnet build -nologo -v q 003_Car/example/Host.csproj >&2
+dotnet build -nologo -v q Car/example/Host.csproj >&2
 log=$(mktemp)
 dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll 8085 >"$log" 2>&1 &
 server=$!
@@ -13,4 +13,4 @@ until grep -q listening "$log"; do
     sleep 0.1
 done
 export GAME_SERVER=http://127.0.0.1:8085 PLAYER_ID=${PLAYER_ID-1234} PLAYER_NAME=${PLAYER_NAME-Player}
-dotnet 003_Car/example/bin/Debug/net10.0/Host.dll
+dotnet Car/example/bin/Debug/net10.0/Host.dll
