@@ -1,4 +1,4 @@
-// Stand-in for the engine's maths types: vectors, rotations, rectangles, colours, random numbers (the engine cannot be had here).
+// Stand-in for the engine's maths types: vectors, rotations, rectangles, colours, degree and radian factors, random numbers (the engine cannot be had here).
 using System;
 
 namespace UnityEngine;
@@ -175,6 +175,12 @@ public struct Color
     }
 
     public static Color red => new(1, 0, 0);
+}
+
+public static class Mathf
+{
+    public const float Deg2Rad = MathF.PI / 180;
+    public const float Rad2Deg = 1 / Deg2Rad;
 }
 
 public static class Random

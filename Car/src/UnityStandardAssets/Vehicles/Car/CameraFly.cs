@@ -115,7 +115,7 @@ namespace UnityStandardAssets.Vehicles.Car
                     if ((car.transform.eulerAngles.x > 310 && car.transform.eulerAngles.x <= 360) || car.transform.eulerAngles.x <= 3)
                     {
 
-                        Debug.Log("fly_a_lenvers" + (car.transform.rotation.eulerAngles.y + 360) * 0.017453292f);
+                        Debug.Log("fly_a_lenvers" + (car.transform.rotation.eulerAngles.y + 360) * Mathf.Deg2Rad);
                         flyposition.eulerAngles = new Vector3(0, (car.transform.localRotation.eulerAngles.y + 360), 0);
                     }
                     else
@@ -170,7 +170,7 @@ namespace UnityStandardAssets.Vehicles.Car
                     onlyoncefly = 1;
                     onlyonce = 1;
                
-                    if ((car.transform.rotation.x * 57.29578f > 1) && (car.transform.rotation.x * 57.29578f < 65) || (car.transform.rotation.x * 57.29578f < -1) && (car.transform.rotation.x * 57.29578f > -65))
+                    if ((car.transform.rotation.x * Mathf.Rad2Deg > 1) && (car.transform.rotation.x * Mathf.Rad2Deg < 65) || (car.transform.rotation.x * Mathf.Rad2Deg < -1) && (car.transform.rotation.x * Mathf.Rad2Deg > -65))
                     {
 
                         carcubefly.transform.rotation = Quaternion.Lerp(carcubefly.transform.rotation, new Quaternion(car.transform.rotation.x, car.transform.rotation.y, car.transform.rotation.z, car.transform.rotation.w), Time.fixedDeltaTime * 4.5f);
@@ -197,7 +197,7 @@ namespace UnityStandardAssets.Vehicles.Car
                 onlyoncefly = 1;
                 onlyonce = 1;
 
-                if ((car.transform.rotation.x * 57.29578f > 1) && (car.transform.rotation.x * 57.29578f < 65) || (car.transform.rotation.x * 57.29578f < -1) && (car.transform.rotation.x * 57.29578f > -65))
+                if ((car.transform.rotation.x * Mathf.Rad2Deg > 1) && (car.transform.rotation.x * Mathf.Rad2Deg < 65) || (car.transform.rotation.x * Mathf.Rad2Deg < -1) && (car.transform.rotation.x * Mathf.Rad2Deg > -65))
                 {
 
                     carcubefly.transform.rotation = Quaternion.Lerp(carcubefly.transform.rotation, new Quaternion(car.transform.rotation.x, car.transform.rotation.y, car.transform.rotation.z, car.transform.rotation.w), Time.fixedDeltaTime * 4.5f);
