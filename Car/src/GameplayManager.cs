@@ -15,7 +15,7 @@ public class GameplayManager : MonoBehaviour
 
     public void Clickeasy()
     {
-        PlayerPrefs.SetString("gameplay_mode", ("easy"));
+        PlayerPrefs.SetString("gameplay_mode", "easy");
         Easy_mode.transform.localScale = new Vector3(1.1f, 1.1f, 1.1f);
         normal.transform.localScale = new Vector3(0.75f, 0.75f, 0.75f);
         Easy_mode.transform.localPosition = new Vector3(-200, Easy_mode.transform.localPosition.y, Easy_mode.transform.localPosition.z);
@@ -24,7 +24,7 @@ public class GameplayManager : MonoBehaviour
 
     public void ClickNormal()
     {
-        PlayerPrefs.SetString("gameplay_mode", ("normal"));
+        PlayerPrefs.SetString("gameplay_mode", "normal");
         Easy_mode.transform.localScale = new Vector3(0.75f, 0.75f, 0.75f);
         normal.transform.localScale = new Vector3(1.1f, 1.1f, 1.1f);
         normal.transform.localPosition = new Vector3(200, Easy_mode.transform.localPosition.y, Easy_mode.transform.localPosition.z);
@@ -33,13 +33,13 @@ public class GameplayManager : MonoBehaviour
 
     public void Valideasy()
     {
-        PlayerPrefs.SetString("gameplay_mode", ("easy"));
+        PlayerPrefs.SetString("gameplay_mode", "easy");
         panneauGameplay.SetActive(false);
     }
 
     public void ValidNormal()
     {
-        PlayerPrefs.SetString("gameplay_mode", ("normal"));
+        PlayerPrefs.SetString("gameplay_mode", "normal");
         panneauGameplay.SetActive(false);
     }
 

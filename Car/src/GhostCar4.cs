@@ -50,8 +50,6 @@ public class GhostCar4 : MonoBehaviour
         // i <= j plays slots 1 to j, the file's first line to its last.
         if (i <= j)
         {
-            int memory = 15;
-            parseLigne = new string[memory];
             parseLigne = tabLine[i].Split(',');
             ghostCar.transform.position = new Vector3(
             float.Parse(parseLigne[1], CultureInfo.InvariantCulture),

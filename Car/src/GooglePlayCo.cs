@@ -9,8 +9,6 @@ using UnityEngine.SocialPlatforms;
 
 public class GooglePlayCo : MonoBehaviour
 {
-    static Action<bool> iu;
-
     IEnumerator LoadSignIn()
     {
         //attendre l'id du joueur

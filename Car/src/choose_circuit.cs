@@ -48,8 +48,6 @@ public class choose_circuit : MonoBehaviour
         Debug.Log("clickvalid");
         PlayerPrefs.SetString("mode_jeu", "solo");
 
-        String letheModeDesertLeger = "circuit/circuit" + lvlnumber;
-
         CanvasLvl.SetActive(false);
 
         DontDestroyOnLoad(googleID);

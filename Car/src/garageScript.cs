@@ -92,7 +92,7 @@ public class garageScript : MonoBehaviour
         if (increment)
         {
 
-            skinCar[IDCar].gameObject.SetActive(false);
+            skinCar[IDCar].SetActive(false);
 
             IDCar++;
 
@@ -103,12 +103,12 @@ public class garageScript : MonoBehaviour
             }
 
 
-            skinCar[IDCar].gameObject.SetActive(true);
+            skinCar[IDCar].SetActive(true);
 
         }
         else
         {
-            skinCar[IDCar].gameObject.SetActive(false);
+            skinCar[IDCar].SetActive(false);
 
             IDCar--;
 
@@ -119,7 +119,7 @@ public class garageScript : MonoBehaviour
 
             }
 
-            skinCar[IDCar].gameObject.SetActive(true);
+            skinCar[IDCar].SetActive(true);
 
         }
         increment = false;

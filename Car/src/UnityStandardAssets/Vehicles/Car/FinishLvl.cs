@@ -227,7 +227,7 @@ namespace UnityStandardAssets.Vehicles.Car
             }
             form.AddField("win_loose", winOrloose);
 
-            yield return new WaitForSeconds((float)0.7);
+            yield return new WaitForSeconds(0.7f);
             if (PlayerPrefs.GetString("mode_jeu") == "compet")
             {
                 UnityWebRequest save_score = UnityWebRequest.Post("http://www.racing-game.example/save_score.php", form);
@@ -363,7 +363,7 @@ namespace UnityStandardAssets.Vehicles.Car
 
                 if (onlyonce == 1)
                 {
-                    yourtime = timmerGame.temps_game_string.ToString().Replace(".", ":") + ":" + ((int)(timmerGame.time_calcul_sec * 100) % 100).ToString("00");
+                    yourtime = timmerGame.temps_game_string.Replace(".", ":") + ":" + ((int)(timmerGame.time_calcul_sec * 100) % 100).ToString("00");
                     TempsFinal = timmerGame.time_calcul;
 
 

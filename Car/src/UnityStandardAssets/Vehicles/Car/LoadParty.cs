@@ -120,7 +120,7 @@ public class LoadParty : MonoBehaviour
 
                 // 1 to 999 modulo 4 gives 0 to 3, mapped to environments 1 to 4, so the default
                 // case is never reached.
-                int intEnv = (UnityEngine.Random.Range(1, 1000));
+                int intEnv = Random.Range(1, 1000);
                 intEnv = intEnv % 4;
 
                 Debug.Log(intEnv);
