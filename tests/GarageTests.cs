@@ -24,7 +24,7 @@ public class GarageTests : GameTest
     string BackToMain() => Do("wait 3", "LoadManager.LoadGarage", "wait 0.5", "ExitScript.ClickExit", "wait 1");
 
     [Fact]
-    public void Job20_BrowseUnlockSelectCarsSwitchTabsAndExit()
+    public void BrowseUnlockSelectCarsSwitchTabsAndExit()
     {
         Garage();
         var log = Do("garageScript.right", "wait 1.1");
@@ -44,7 +44,7 @@ public class GarageTests : GameTest
     }
 
     [Fact]
-    public void Job21_BrowseUnlockAndSelectBoosts()
+    public void BrowseUnlockAndSelectBoosts()
     {
         Garage();
         var log = Do("SelectBoost.ClickPlus", "SelectBoost.ClickPlus", "SelectBoost.ClickPlus", "SelectBoost.ClickPlus", "SelectBoost.ClickMoins");
@@ -55,7 +55,7 @@ public class GarageTests : GameTest
     }
 
     [Fact]
-    public void Job22_CrateCountBuyAndOpenShowsTheUnlockedCardFor7s()
+    public void CrateCountBuyAndOpenShowsTheUnlockedCardFor7s()
     {
         server.State.Crates[Id] = 1;
         Garage();
@@ -74,7 +74,7 @@ public class GarageTests : GameTest
     }
 
     [Fact]
-    public void Job23_ItemsListComesFromTheServer()
+    public void ItemsListComesFromTheServer()
     {
         Account();
         Items("car", "2", "5");
@@ -86,7 +86,7 @@ public class GarageTests : GameTest
     }
 
     [Fact]
-    public void Job24_ShopGivesCratesAndPremium()
+    public void ShopGivesCratesAndPremium()
     {
         Account();
         Start();
@@ -103,7 +103,7 @@ public class GarageTests : GameTest
     }
 
     [Fact]
-    public void Job25_NewPlayerGetsTheBundleAndProfilePicture()
+    public void NewPlayerGetsTheBundleAndProfilePicture()
     {
         Start();
         Assert.Contains("imagePic: [pictureprof]", Do("screen"));
@@ -112,7 +112,7 @@ public class GarageTests : GameTest
     }
 
     [Fact]
-    public void Job26_TryingALevelLoadsThePlayerBesideIt()
+    public void TryingALevelLoadsThePlayerBesideIt()
     {
         Start();
         var log = Do("load try_level");

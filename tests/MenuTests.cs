@@ -21,7 +21,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job4_KnownPlayerGetsProfileAndBackInMainTheGameplayChoice()
+    public void KnownPlayerGetsProfileAndBackInMainTheGameplayChoice()
     {
         var a = Account();
         a.Rank = 5;
@@ -42,7 +42,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job5_ValidPseudoCreatesTheAccount()
+    public void ValidPseudoCreatesTheAccount()
     {
         NewPlayerAtAccountPanel();
         Do("type creatAcountInput.InputPseudo ab", "creatAcountInput.ValidationForm");
@@ -54,7 +54,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job6_MenuEntriesOpenPanelsAndScenes()
+    public void MenuEntriesOpenPanelsAndScenes()
     {
         Account();
         Start();
@@ -71,7 +71,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job7_EasyModeGrowsItsButtonIsStoredAndShownAtStart()
+    public void EasyModeGrowsItsButtonIsStoredAndShownAtStart()
     {
         Start();
         var s = Do("wait 3", "GameplayManager.Clickeasy", "where Easy_mode", "where normal");
@@ -85,7 +85,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job8_PlanetAndCircuitChoiceLoadsASoloParty()
+    public void PlanetAndCircuitChoiceLoadsASoloParty()
     {
         Account();
         Start();
@@ -99,7 +99,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job9_PartyLoadsTutorialThenDrawnRaceThenTrainingThenSoloChoice()
+    public void PartyLoadsTutorialThenDrawnRaceThenTrainingThenSoloChoice()
     {
         Account();
         Start();

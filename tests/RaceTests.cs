@@ -34,7 +34,7 @@ public class RaceTests : GameTest
     string ThirdRestart() => Do(Restart, "wait 0.1", Restart, "wait 0.1", Restart, "wait 0.1");
 
     [Fact]
-    public void Job10_CarDrivesAndTurnsWithTheArrowsOnlyTheChosenCarShown()
+    public void CarDrivesAndTurnsWithTheArrowsOnlyTheChosenCarShown()
     {
         PlayerPrefs.SetString("Player_car", "skincar3");
         Race();
@@ -55,7 +55,7 @@ public class RaceTests : GameTest
     }
 
     [Fact]
-    public void Job11_PadsBoostTeleportAndRestart()
+    public void PadsBoostTeleportAndRestart()
     {
         Race();
         Do("touch carcube boostcube", "leave carcube boostcube", "wait 5.5");
@@ -75,7 +75,7 @@ public class RaceTests : GameTest
     }
 
     [Fact]
-    public void Job12_TwoFlipsInTheAirShowTheBonusAndCutTheTime()
+    public void TwoFlipsInTheAirShowTheBonusAndCutTheTime()
     {
         Race();
         Do("leave carcube road", "key o", "wait 4");
@@ -87,7 +87,7 @@ public class RaceTests : GameTest
     }
 
     [Fact]
-    public void Job13_RestartsZeroTheTimerMoveTheStarsAndTheThirdAsksForTheLastTry()
+    public void RestartsZeroTheTimerMoveTheStarsAndTheThirdAsksForTheLastTry()
     {
         Race();
         Do("wait 2", Restart, "wait 0.1");
@@ -102,7 +102,7 @@ public class RaceTests : GameTest
     }
 
     [Fact]
-    public void Job14_WatchedAdGivesTheRestartBackDecliningLoses()
+    public void WatchedAdGivesTheRestartBackDecliningLoses()
     {
         Race(Online);
         ThirdRestart();
@@ -122,7 +122,7 @@ public class RaceTests : GameTest
     }
 
     [Fact]
-    public void Job15_PauseStopsTimePlayResumesBackFailsInCompetOnly()
+    public void PauseStopsTimePlayResumesBackFailsInCompetOnly()
     {
         Race(Online);
         Do("AndroidCarController.PAUSE");
@@ -142,7 +142,7 @@ public class RaceTests : GameTest
     }
 
     [Fact]
-    public void Job16_FinishWithNoGhostWinsSavesScoreAndGhostThenPodium()
+    public void FinishWithNoGhostWinsSavesScoreAndGhostThenPodium()
     {
         Assert.Contains("noghost", Race());
         var s = Finish("3");
@@ -157,7 +157,7 @@ public class RaceTests : GameTest
     }
 
     [Fact]
-    public void Job17_SecondPlayerRacesTheFirstOnesRecordedGhost()
+    public void SecondPlayerRacesTheFirstOnesRecordedGhost()
     {
         PlayerPrefs.SetString("Player_car", "skincar5");
         PlayerPrefs.SetString("BoostEffect", "7");
@@ -181,7 +181,7 @@ public class RaceTests : GameTest
     }
 
     [Fact]
-    public void Job18_TutorialPromptsTricksFinishAndPanel()
+    public void TutorialPromptsTricksFinishAndPanel()
     {
         PlayerPrefs.SetString("do_tuto", "true");
         Assert.Contains("[scene] Tuto", Race(Online));
@@ -214,7 +214,7 @@ public class RaceTests : GameTest
     }
 
     [Fact]
-    public void Job19_FiveTrainingStarsGiveOneCrateOnce()
+    public void FiveTrainingStarsGiveOneCrateOnce()
     {
         string[] training = { "LoadManager.LoadTraining", "wait 0.1" };
         Assert.Contains("[scene] training", Race(training));

@@ -1,4 +1,4 @@
-// Example of part 2: sets up the fx signature check with the runtime stand-in, then verifies the fx
+// Example of the fx signature check: sets it up with the runtime stand-in, then verifies the fx
 // file named on the command line, directly and as the runtime would (a path relative to PackFx).
 using System;
 using System.IO;

@@ -1,4 +1,4 @@
-// Example of part 1: prints what reading each VR getter says.
+// Example of the engine's VR module: prints what reading each VR getter says.
 using System;
 using UnityEngine.VR;
 
